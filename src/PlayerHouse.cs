@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Zone subclass with no behaviour of its own.
+/// </summary>
+public class PlayerHouse : Zone {
+
+
+
+}
