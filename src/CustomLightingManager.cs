@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CustomLightingManager : MonoBehaviour {
+	public Color ambientColor = Color.white;
+
+	public void Init(){
+		RenderSettings.ambientLight = ambientColor;
+	}
+}

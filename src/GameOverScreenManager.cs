@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameOverScreenManager : MonoBehaviour {
+	public void Init(){
+		gameObject.SetActive(false);
+	}
+}

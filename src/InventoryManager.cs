@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class InventoryManager : MonoBehaviour {
+	public static InventoryManager instance;
+	public bool gotBagOnce = false;
+
+	void Awake(){
+		instance = this;
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LightningStrike : MonoBehaviour {
+	public int strikeCounter = 0;
+}
