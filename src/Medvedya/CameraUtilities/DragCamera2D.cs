@@ -14,12 +14,12 @@ namespace Medvedya.CameraUtilities
             if(Input.GetMouseButtonDown(0)){                
                 drag = true;
                 // The drag anchor is a world point, not a screen point.
-                lastPos = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+                lastPos = GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
             }
             if (drag)
             {
               
-                Vector2 pos =  (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+                Vector2 pos =  GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
                 // Moving by lastPos minus pos keeps the grabbed point under the cursor; lastPos is
                 // not updated each frame.
                 GetComponent<Camera>().transform.position = GetComponent<Camera>().transform.position + (Vector3)(lastPos - pos);
@@ -32,7 +32,7 @@ namespace Medvedya.CameraUtilities
         /// Re-anchors the drag to the cursor's current position.
         /// </summary>
         public void reset(){
-            lastPos = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+            lastPos = GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
         }
     };
 }
