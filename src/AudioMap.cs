@@ -40,9 +40,9 @@ public class AudioMap {
 		// Each room searches outward on its own copy of the unvisited list, so every room is
 		// reached at most once per start.
 		for(int i = 0; i < roomArray.Length; ++i){
-			List<string> temp = new List<string>(roomNames);
-			temp.Remove(roomNames[i]);
-			SeekRooms(roomNames[i], roomNames[i], 0, 0f, null, ref temp);
+			List<string> unvisitedRooms = new List<string>(roomNames);
+			unvisitedRooms.Remove(roomNames[i]);
+			SeekRooms(roomNames[i], roomNames[i], 0, 0f, null, ref unvisitedRooms);
 			
 		}
 
@@ -57,21 +57,21 @@ public class AudioMap {
 		int startIndex = roomNames.IndexOf(startingRoom);
 		int currIndex = roomNames.IndexOf(currRoom);
 
-		Door[] coa = roomArray[currIndex].GetDoors();
-		for(int j = 0; j < coa.Length; ++j){
-			if(coa[j].ConnectingRoom != string.Empty && roomsToVisit.Contains(coa[j].ConnectingRoom)){
-				roomsToVisit.Remove(coa[j].ConnectingRoom);
-				int connectingIndex = roomNames.IndexOf(coa[j].ConnectingRoom);
+		Door[] doors = roomArray[currIndex].GetDoors();
+		for(int j = 0; j < doors.Length; ++j){
+			if(doors[j].ConnectingRoom != string.Empty && roomsToVisit.Contains(doors[j].ConnectingRoom)){
+				roomsToVisit.Remove(doors[j].ConnectingRoom);
+				int connectingIndex = roomNames.IndexOf(doors[j].ConnectingRoom);
 				// The grid is indexed [reached, start]; rooms never reached keep 0 and 0.
 				mapData[connectingIndex, startIndex].RoomsAway = currDoorCount + 1;
-				float tempDist = 0f;
+				float hopDistance = 0f;
 				// The first hop from the start room adds no distance, since there is no entering
 				// door yet.
 				if(enteringDoor != null){
-					tempDist = Vector2.Distance(coa[j].GetColliderCenterWorldPosition(), enteringDoor.GetColliderCenterWorldPosition());
+					hopDistance = Vector2.Distance(doors[j].GetColliderCenterWorldPosition(), enteringDoor.GetColliderCenterWorldPosition());
 				}
-				mapData[connectingIndex, startIndex].DoorToDoorDistance = currDist + tempDist;
-				SeekRooms(startingRoom, coa[j].ConnectingRoom, currDoorCount + 1, currDist + tempDist, roomArray[connectingIndex].GetDoorByName(coa[j].ConnectingDoor), ref roomsToVisit);
+				mapData[connectingIndex, startIndex].DoorToDoorDistance = currDist + hopDistance;
+				SeekRooms(startingRoom, doors[j].ConnectingRoom, currDoorCount + 1, currDist + hopDistance, roomArray[connectingIndex].GetDoorByName(doors[j].ConnectingDoor), ref roomsToVisit);
 			}
 		}
 	}

@@ -46,8 +46,8 @@ public class EXAMPLE_createSpriteDeformer : MonoBehaviour
         mySprite.dirty_offset = true;
 
         // Moves between blue and red and back every 2 seconds.
-        float t11 = Mathf.PingPong(Time.time, 1.0f);
-        centerPoint.color = Color.Lerp(Color.blue, Color.red, t11);
+        float colorBlend = Mathf.PingPong(Time.time, 1.0f);
+        centerPoint.color = Color.Lerp(Color.blue, Color.red, colorBlend);
         mySprite.dirty_color = true;
     }
 }

@@ -16,12 +16,12 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void Init () {
 		instance = this;
-		MenuScreen[] temp = gameObject.GetComponentsInChildren<MenuScreen>();
-		for(int i = 0; i < temp.Length; ++i){
-			temp[i].Init();
+		MenuScreen[] screens = gameObject.GetComponentsInChildren<MenuScreen>();
+		for(int i = 0; i < screens.Length; ++i){
+			screens[i].Init();
 			// Keys are GameObject names, so two child screens with the same name make Add throw.
-			menuDictionary.Add(temp[i].name, temp[i]);
-			temp[i].gameObject.SetActive(false);
+			menuDictionary.Add(screens[i].name, screens[i]);
+			screens[i].gameObject.SetActive(false);
 		}
 		// If firstScreen matches no child, activeScreen stays null and the next line throws.
 		menuDictionary.TryGetValue(firstScreen, out activeScreen);

@@ -14,20 +14,20 @@ public class PlayButton : Button {
 		if(!once){
 			once = true;
 			FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionSelected", new Vector3());
-			StartCoroutine(loadGameOnce());
+			StartCoroutine(startGameOnce());
 		}		
 	}
 	public override void FakeClick(){
 		if(!once){
 			once = true;
 			FMODUnity.RuntimeManager.PlayOneShot("event:/Menus/OptionSelected", new Vector3());
-			StartCoroutine(loadGameOnce());
+			StartCoroutine(startGameOnce());
 		}
 	}
 	/// <summary>
 	/// Same sequence as loading, but starts a new game instead.
 	/// </summary>
-	IEnumerator loadGameOnce(){
+	IEnumerator startGameOnce(){
 		MainUiCamera.instance.ScreenFadeOut(1f);
 		yield return new WaitForSeconds(1f);
 		MainUiCamera.instance.SetScreenAlpha(false);

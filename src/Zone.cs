@@ -28,12 +28,12 @@ public class Zone : MonoBehaviour {
 			// Room names must be unique within a zone, or Add throws.
 			RoomBank.Add(roomArray[i].GetRoomName(), roomArray[i]);
 			if(loadNPCs){	
-				NPCSpawnPoint[] tempArray = roomArray[i].gameObject.GetComponentsInChildren<NPCSpawnPoint>();
-				for(int j = 0; j < tempArray.Length; ++j){
-					GameObject newObj = (GameObject)Instantiate(tempArray[j].AttatchedNPC.gameObject, tempArray[j].transform.position, tempArray[j].transform.rotation);
+				NPCSpawnPoint[] spawnPoints = roomArray[i].gameObject.GetComponentsInChildren<NPCSpawnPoint>();
+				for(int j = 0; j < spawnPoints.Length; ++j){
+					GameObject newObj = (GameObject)Instantiate(spawnPoints[j].AttatchedNPC.gameObject, spawnPoints[j].transform.position, spawnPoints[j].transform.rotation);
 					// Keeps the prefab's name, so the "Bag" check below matches the spawned copy.
-					newObj.name = tempArray[j].AttatchedNPC.gameObject.name;
-					newObj.transform.parent = tempArray[j].transform.parent;
+					newObj.name = spawnPoints[j].AttatchedNPC.gameObject.name;
+					newObj.transform.parent = spawnPoints[j].transform.parent;
 					newObj.layer = LayerMask.NameToLayer("NPC");
 					NPC newNPC = newObj.GetComponent<NPC>();
 					newNPC.Init(roomArray[i], false);
@@ -169,9 +169,9 @@ public class Zone : MonoBehaviour {
 				GameCamera.instance.edgePercentageRight = 0.3f;
 				GameObject lightningStrike = GameObject.FindGameObjectWithTag("LightningStrike");
 				if(lightningStrike != null){
-					LightningStrike thelightningStrike = lightningStrike.GetComponent<LightningStrike>();
+					LightningStrike theLightningStrike = lightningStrike.GetComponent<LightningStrike>();
 					// The warning shows only while the strike counter is zero or more.
-					if(thelightningStrike.strikeCounter >= 0){
+					if(theLightningStrike.strikeCounter >= 0){
 						Invoke ("LightningWarning", 1f);
 					}
 				}
