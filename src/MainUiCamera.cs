@@ -64,7 +64,7 @@ public class MainUiCamera : MonoBehaviour {
 
 	public void ScreenFadeIn(float fadetime){
 		fadeSprite.color = new Color(0f, 0f, 0f, 1f);
-		fadeSprite.DOFade(0f, fadetime).SetEase(DG.Tweening.Ease.InOutSine);		
+		fadeSprite.DOFade(0f, fadetime).SetEase(Ease.InOutSine);		
 	}
 
 	/// <summary>
@@ -72,6 +72,6 @@ public class MainUiCamera : MonoBehaviour {
 	/// </summary>
 	public void ScreenFadeOut(float fadetime){		
 		fadeSprite.color = new Color(0f, 0f, 0f, 0f);
-		fadeSprite.DOFade(1f, fadetime).SetEase(DG.Tweening.Ease.InOutSine);
+		fadeSprite.DOFade(1f, fadetime).SetEase(Ease.InOutSine);
 	}
 }

@@ -6,7 +6,7 @@ public class MainUiRoot : MonoBehaviour {
 	public static MainUiRoot instance;
 	UIRoot theRoot;
 
-	DG.Tweening.Tweener panelAlphaTween;
+	Tweener panelAlphaTween;
 	UIPanel thePanel;
 
 	/// <summary>
@@ -28,11 +28,11 @@ public class MainUiRoot : MonoBehaviour {
 	/// <summary>
 	/// Kills any running alpha tween first so two tweens never fight over the panel alpha.
 	/// </summary>
-	public void TweenAlpha(float newAlpha, float tweenTime, DG.Tweening.Ease easeType = DG.Tweening.Ease.Linear, float delayTime = 0f){
+	public void TweenAlpha(float newAlpha, float tweenTime, Ease easeType = Ease.Linear, float delayTime = 0f){
 		if(panelAlphaTween != null){
 			panelAlphaTween.Kill();
 		}
-		panelAlphaTween = DG.Tweening.DOTween.To(()=> thePanel.alpha, x=> thePanel.alpha = x, newAlpha, tweenTime).SetDelay(delayTime).SetEase(easeType);
+		panelAlphaTween = DOTween.To(()=> thePanel.alpha, x=> thePanel.alpha = x, newAlpha, tweenTime).SetDelay(delayTime).SetEase(easeType);
 	}
 
 	public void SetAlpha(float newAlpha){
