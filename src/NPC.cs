@@ -4,11 +4,9 @@ using UnityEngine;
 /// An NPC spawned in a room; it runs only while its room is awake.
 /// </summary>
 public class NPC : Actor {
-	Room room;
 	Vector3 spawnPosition;
 
 	public void Init(Room spawnRoom, bool awake){
-		room = spawnRoom;
 		spawnPosition = transform.position;
 		enabled = awake;
 	}
